@@ -1,0 +1,160 @@
+using System;
+using System.Diagnostics;
+using Microsoft.Win32;
+using System.Linq;
+
+namespace WpsExcelInstall
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            try
+            {
+                var reg32 = Reg32_Click();
+                var reg64 = Reg64_Click();
+                if (reg32 || reg64)
+                {
+                    Console.WriteLine("ok");
+                }
+
+                var localMachine = Registry.CurrentUser;
+                RegistryKey key = localMachine.OpenSubKey(
+                    @"Software\kingsoft\Office\ET\AddinsWL".ToLower(), true);
+                if (key == null)
+                {
+                    key?.Close();
+                    localMachine?.Close();
+                    Console.WriteLine("未检测到wps");
+
+                    StartVsto();
+                    return;
+                }
+
+                string[] valueName = key.GetValueNames();
+
+                if (valueName != null && valueName.Contains("ExcelAppStore"))
+                {
+                    Console.WriteLine("wps小程序已经注册过");
+                }
+                else
+                {
+                    key.SetValue("ExcelAppStore", "", RegistryValueKind.String);
+                    Console.WriteLine("wps小程序注册成功");
+                }
+
+                key?.Close();
+                localMachine?.Close();
+               
+                StartVsto();
+                Console.ReadLine();
+            }
+            catch
+            {
+                Console.WriteLine("wps小程序注册失败");
+            }
+            Console.ReadLine();
+        }
+
+        private static void StartVsto()
+        {
+            try
+            {
+                Process.Start("setup.exe");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 查该值是否存在
+        /// </summary>
+        private static bool IsRegistryKeyExist(string sKeyName)
+        {
+            RegistryKey lm = Registry.CurrentUser;
+            RegistryKey software = lm.OpenSubKey(@"Software\kingsoft\Office\ET\AddinsWL");
+
+            string[] keyNames = software.GetSubKeyNames();
+            foreach (string name in keyNames)
+            {
+                if (name == sKeyName)
+                {
+                    lm.Close();
+                    software.Close();
+                    return true;
+                }
+            }
+            lm.Close();
+            software.Close();
+            return false;
+        }
+
+        private static bool IsRegistryValueNameExist(string sValueName)
+        {
+            RegistryKey lm = Registry.CurrentUser;
+            RegistryKey software = lm.OpenSubKey(@"Software\kingsoft\Office\ET\AddinsWL");
+
+            string[] valueNames = software.GetValueNames();
+            foreach (string value in valueNames)
+            {
+                if (value == sValueName)
+                {
+                    lm.Close();
+                    software.Close();
+                    return true;
+                }
+            }
+            lm.Close();
+            software.Close();
+            return false;
+        }
+
+        private static bool Reg64_Click()
+        {
+            try
+            {
+                var key = Registry.LocalMachine.CreateSubKey(
+                    @"SOFTWARE\Wow6432Node\MICROSOFT\.NETFramework\Security\TrustManager\" + "PromptingLevel");
+                key.SetValue("MyComputer", "Enabled");
+                key.SetValue("LocalIntranet", "Enabled");
+                key.SetValue("Internet", "Enabled");
+                key.SetValue("TrustedSites", "Enabled");
+                key.SetValue("UntrustedSites", "Enabled");
+                key.Close();
+
+                Console.WriteLine("64位 Reg Done!");
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return false;
+            }
+        }
+
+        private static bool Reg32_Click()
+        {
+            try
+            {
+                RegistryKey key = Registry.LocalMachine.CreateSubKey(
+                        @"SOFTWARE\MICROSOFT\.NETFramework\Security\TrustManager\" + "PromptingLevel");
+                key.SetValue("MyComputer", "Enabled");
+                key.SetValue("LocalIntranet", "Enabled");
+                key.SetValue("Internet", "Enabled");
+                key.SetValue("TrustedSites", "Enabled");
+                key.SetValue("UntrustedSites", "Enabled");
+                key.Close();
+
+                Console.WriteLine("32位 Reg Done!");
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return false;
+            }
+        }
+    }
+}
