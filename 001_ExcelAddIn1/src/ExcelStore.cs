@@ -24,7 +24,7 @@ namespace ExcelAddIn1
 
         private string DataDirectory => Path.Combine(@"C:\excelapp\data", "ExcelStore");
 
-        private string exPath = @"C:\excelapp";
+        private string exPath = Path.GetFullPath(@"C:\excelapp");
         private string ExcelStoreConfigPath { get; } = ExcelStoreConfig.ExcelStoreConfigPath;
         private bool IsMicrosoft { get; set; } = true;
 

@@ -254,5 +254,6 @@ namespace ExcelAddIn1
     {
         public string DirectoryPath { get; set; }
         public string FilePath { get; internal set; }
+        public InterfaceExcelMainFramework.IExcelMainFramework MainFrameworkwork { get; set; }
     }
 }

@@ -82,5 +82,6 @@ namespace ExcelAddIn1
 
         internal Microsoft.Office.Tools.Ribbon.RibbonTab appStore;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup group2;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton button3;
     }
 }

@@ -15,10 +15,10 @@ namespace ExcelAddIn1
         public static HttpClient HttpClient { get; } = new HttpClient();
 
         /// <summary>
-        /// Set at start-up only; each URL below is built from BaseUrlPath, so this one flag moves
-        /// every address to the local server.
+        /// Set at start-up only, from the environment variable EXCELSTORE_LOCALHOST ("1"); each URL
+        /// below is built from BaseUrlPath, so this one flag moves every address to the local server.
         /// </summary>
-        private static bool IsLocalHost { get; } = false;
+        private static bool IsLocalHost { get; } = Environment.GetEnvironmentVariable("EXCELSTORE_LOCALHOST") == "1";
 
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace ExcelInterFace
                 }
                 return (char)('A' + x - 1) + "";
             }
-            else if(y <= 25) 
+            else if (column <= 702)
             {
                 var first = (char)('A' + y - 1);
                 first = x == 0 ? (char)(first - 1) : first;
@@ -92,7 +92,7 @@ namespace ExcelInterFace
                 }
                 return (char)('A' + x - 1) + "";
             }
-            else if (y <= 25)
+            else if (column <= 702)
             {
                 var first = (char)('A' + y - 1);
                 first = x == 0 ? (char)(first - 1) : first;
