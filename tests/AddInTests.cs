@@ -112,13 +112,13 @@ namespace ExcelStore.Tests
         }
 
         [Fact]
-        public async Task Post_GivesErrorMsgOnARefusedConnection_AndNoneOnAnErrorStatus()
+        public void Post_GivesErrorMsgOnARefusedConnection_AndNoneOnAnErrorStatus()
         {
             Env.Reset();
-            var refused = await UrlManager.Post<RegisterOrLoginResult>("http://localhost:5001/api/account/login", new { });
+            var refused = Task.Run(() => UrlManager.Post<RegisterOrLoginResult>("http://localhost:5001/api/account/login", new { })).Result;
             Assert.False(refused.IsSuccessCode);
             Assert.NotNull(refused.ErrorMsg);
-            var missing = await UrlManager.Post<RegisterOrLoginResult>(UrlManager.BaseUrlPath + "/api/none", new { });
+            var missing = Task.Run(() => UrlManager.Post<RegisterOrLoginResult>(UrlManager.BaseUrlPath + "/api/none", new { })).Result;
             Assert.False(missing.IsSuccessCode);
             Assert.Null(missing.ErrorMsg);
         }

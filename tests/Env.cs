@@ -35,9 +35,13 @@ namespace ExcelStore.Tests
 
         public static string Apps => Path.GetFullPath(@"C:\excelapp");
 
-        /// <summary>Closes what earlier tests left open, empties C:\excelapp and writes store.config.</summary>
+        /// <summary>
+        /// Closes what earlier tests left open, empties C:\excelapp and writes store.config; awaits in the
+        /// add-in go on in this thread's message loop, as on Excel's UI thread.
+        /// </summary>
         public static void Reset(string config = "{}")
         {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             foreach (var form in Application.OpenForms.Cast<Form>().ToList())
             {
                 form.Close();

@@ -85,6 +85,7 @@ namespace Microsoft.VisualStudio.Tools.Applications.Runtime
         internal void Dock(Control frame)
         {
             Controls.Add(frame);
+            ribbonTabs.SendToBack();
             sheet.BringToFront();
         }
     }

@@ -43,27 +43,32 @@ public static class StoreServer
                 {
                     return;
                 }
-                try
-                {
-                    Handle(ctx, frameworkPath);
-                    ctx.Response.Close();
-                }
-                catch (Exception ex)
-                {
-                    Console.WriteLine(ex.Message);
-                    try
-                    {
-                        ctx.Response.StatusCode = 500;
-                        ctx.Response.Close();
-                    }
-                    catch
-                    {
-                        ctx.Response.Abort();
-                    }
-                }
+                ThreadPool.QueueUserWorkItem(_ => Serve(ctx, frameworkPath));
             }
         }) { IsBackground = true }.Start();
         return listener;
+    }
+
+    static void Serve(HttpListenerContext ctx, string frameworkPath)
+    {
+        try
+        {
+            Handle(ctx, frameworkPath);
+            ctx.Response.Close();
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex.Message);
+            try
+            {
+                ctx.Response.StatusCode = 500;
+                ctx.Response.Close();
+            }
+            catch
+            {
+                ctx.Response.Abort();
+            }
+        }
     }
 
     static void Handle(HttpListenerContext ctx, string frameworkPath)
