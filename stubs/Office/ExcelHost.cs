@@ -44,13 +44,13 @@ namespace Microsoft.VisualStudio.Tools.Applications.Runtime
             host.Application.ActiveWindow = new Excel.Window { Hwnd = host.Handle.ToInt32() };
             host.Show();
 
-            var assembly = Assembly.LoadFrom(addInPath);
-            var addInType = assembly.GetTypes().First(t => typeof(AddInBase).IsAssignableFrom(t));
+            var types = Assembly.LoadFrom(addInPath).GetTypes();
+            var addInType = types.First(t => typeof(AddInBase).IsAssignableFrom(t));
             host.AddIn = (AddInBase)Activator.CreateInstance(addInType, host.Factory, host.Application);
             host.AddIn.CustomTaskPanes = new CustomTaskPaneCollection(host);
             host.AddIn.OnStartup();
 
-            foreach (var ribbonType in assembly.GetTypes().Where(t => typeof(RibbonBase).IsAssignableFrom(t) && !t.IsAbstract))
+            foreach (var ribbonType in types.Where(t => typeof(RibbonBase).IsAssignableFrom(t) && !t.IsAbstract))
             {
                 var ribbon = (RibbonBase)Activator.CreateInstance(ribbonType);
                 host.Draw(ribbon);

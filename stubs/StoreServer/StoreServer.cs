@@ -1,6 +1,5 @@
 // Stand-in for the store's web server (sign-in and account check stand for a licence server and always refuse).
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -15,8 +14,6 @@ using Newtonsoft.Json.Linq;
 
 public static class StoreServer
 {
-    public static List<string> Log { get; } = new List<string>();
-
     static void Main(string[] args)
     {
         Start(args.FirstOrDefault());
@@ -81,10 +78,6 @@ public static class StoreServer
             case "/api/statistics/add" when post:
                 var j = JObject.Parse(body);
                 var line = $"{j["m1"]},{j["m2"]}";
-                lock (Log)
-                {
-                    Log.Add(line);
-                }
                 Console.WriteLine(line);
                 break;
             case "/image/892745513.png":
