@@ -109,6 +109,11 @@ namespace ExcelStore.Tests
             Assert.Equal("ColumnNameApp", assembly.GetName().Name);
             File.Delete(packed);
             Assert.Same(assembly, CheckAccountResult.Assembly.LoadFile(packed));
+
+            var late = Path.Combine(dir, "Late.dll");
+            Assert.Null(CheckAccountResult.Assembly.LoadFile(late));
+            File.WriteAllBytes(late, Pack(plain));
+            Assert.Equal("ColumnNameApp", CheckAccountResult.Assembly.LoadFile(late).GetName().Name);
         }
 
         [Fact]

@@ -20,6 +20,7 @@ namespace ExcelStore.Tests
             Env.Reset("{\"TopedAppName\":[\"Z应用\"]}");
             Env.AddApp(Env.Out("ExcelStore.Tests.dll"), Path.Combine("sub", "testsapp.dll"));
             Env.AddApp(Env.Out("ColumnNameApp.dll"), "wpsapp.dll");
+            File.WriteAllText(Path.Combine(Env.Apps, "badapp.dll"), "not a dll");
             var host = Env.Start();
             Assert.Equal(new[] { "Z应用", "A应用", "已过期" }, Names(host));
             host.Close();

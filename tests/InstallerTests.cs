@@ -39,6 +39,10 @@ namespace ExcelStore.Tests
             Assert.Contains("Cannot find the specified file", first);
             Assert.Contains("ExcelAppStore", File.ReadAllText(Path.Combine(key, "values.xml")));
             Assert.Contains("wps小程序已经注册过", Run(home));
+
+            var prompting = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\MICROSOFT\.NETFramework\Security\TrustManager\PromptingLevel");
+            Assert.Equal("AuthenticodeRequired", prompting.GetValue("Internet"));
+            Assert.Equal("Disabled", prompting.GetValue("UntrustedSites"));
         }
     }
 }

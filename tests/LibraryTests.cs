@@ -56,7 +56,12 @@ namespace ExcelStore.Tests
             var app = new ColumnNameApp { CustomTaskPanes = host.AddIn.CustomTaskPanes };
             app.Start(host.Application, host.Application.ActiveWorkbook, null);
             Assert.Single(host.AddIn.CustomTaskPanes, p => p.Title == "列名示例" && p.Visible);
-            Assert.Equal("列名：AA", Env.Find<RadiusLabelControl>(host).Single().Text);
+            var columnName = Env.Find<RadiusLabelControl>(host).Single();
+            Assert.Equal("列名：AA", columnName.Text);
+            Env.Pump(() => columnName.Region != null);
+            var region = columnName.Region;
+            columnName.Refresh();
+            Assert.Same(region, columnName.Region);
             host.Close();
         }
     }

@@ -63,7 +63,7 @@ namespace ExcelAddIn1
 
             /// <summary>
             /// Order: cache, then sibling "&lt;name&gt;d.dll" ("Foo.dll" gives "Food.dll"), then
-            /// bytes, then ExcelStore.StringPath(path). A null from LoadFile2 is cached too.
+            /// bytes, then ExcelStore.StringPath(path). Only a loaded assembly is cached.
             /// </summary>
             public static System.Reflection.Assembly LoadFile(string path)
             {
@@ -85,9 +85,11 @@ namespace ExcelAddIn1
                         return assembly;
                     }
                     assembly = LoadFile2(path);
-
-                    old[path] = assembly;
-                    return assembly;
+                    if (assembly != null)
+                    {
+                        old[path] = assembly;
+                        return assembly;
+                    }
                 }
                 catch (Exception)
                 {

@@ -170,11 +170,19 @@ namespace ExcelAddIn1
                 var autoStartapps = new List<ExcelInterFace.IExcelApp>();
                 foreach (var file in appsFiles)
                 {
-                    var fileInfo = new FileInfo(file);
-                    var assembly = Assembly.LoadFile(file);
-                    //加载文件
-                    var ss = assembly.GetTypes();
-                    var items = assembly.GetTypes().Where(m => typeof(ExcelInterFace.IExcelApp).IsAssignableFrom(m));
+                    IEnumerable<Type> items;
+                    try
+                    {
+                        var fileInfo = new FileInfo(file);
+                        var assembly = Assembly.LoadFile(file);
+                        //加载文件
+                        var ss = assembly.GetTypes();
+                        items = assembly.GetTypes().Where(m => typeof(ExcelInterFace.IExcelApp).IsAssignableFrom(m));
+                    }
+                    catch
+                    {
+                        continue;
+                    }
                     foreach (var item in items)
                     {
                         try

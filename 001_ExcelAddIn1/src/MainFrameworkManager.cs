@@ -124,7 +124,7 @@ namespace ExcelAddIn1
                 var delFile = Path.Combine(dir, "delete.txt");
                 if (!File.Exists(delFile))
                 {
-                    File.Create(delFile);
+                    File.Create(delFile).Close();
                 }
             }
             catch (Exception)

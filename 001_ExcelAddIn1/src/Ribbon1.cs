@@ -88,8 +88,12 @@ namespace ExcelAddIn1
                 panel.Width = GetWidth(Width);
                 panel.Visible = true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (showErrorMsg)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
         }
 

@@ -47,7 +47,6 @@ namespace WpsExcelInstall
                 localMachine?.Close();
                
                 StartVsto();
-                Console.ReadLine();
             }
             catch
             {
@@ -119,9 +118,9 @@ namespace WpsExcelInstall
                     @"SOFTWARE\Wow6432Node\MICROSOFT\.NETFramework\Security\TrustManager\" + "PromptingLevel");
                 key.SetValue("MyComputer", "Enabled");
                 key.SetValue("LocalIntranet", "Enabled");
-                key.SetValue("Internet", "Enabled");
+                key.SetValue("Internet", "AuthenticodeRequired");
                 key.SetValue("TrustedSites", "Enabled");
-                key.SetValue("UntrustedSites", "Enabled");
+                key.SetValue("UntrustedSites", "Disabled");
                 key.Close();
 
                 Console.WriteLine("64位 Reg Done!");
@@ -142,9 +141,9 @@ namespace WpsExcelInstall
                         @"SOFTWARE\MICROSOFT\.NETFramework\Security\TrustManager\" + "PromptingLevel");
                 key.SetValue("MyComputer", "Enabled");
                 key.SetValue("LocalIntranet", "Enabled");
-                key.SetValue("Internet", "Enabled");
+                key.SetValue("Internet", "AuthenticodeRequired");
                 key.SetValue("TrustedSites", "Enabled");
-                key.SetValue("UntrustedSites", "Enabled");
+                key.SetValue("UntrustedSites", "Disabled");
                 key.Close();
 
                 Console.WriteLine("32位 Reg Done!");

@@ -19,10 +19,22 @@ namespace ExcelInterFace.MyUserControl
             try
             {
                 base.OnPaint(e);
-                GraphicsPath gp = new GraphicsPath();//新建一个Paint画布对象                 
-                gp.AddEllipse(0, 0, Width, Height);//规定画布范围为椭圆形                 
-                e.Graphics.DrawEllipse(new Pen(BackColor), 0, 0, Width, Height);//按对象椭圆轨迹开始绘制.Pen对象定义绘制线条的颜色 等                   
-                Region = new Region(gp);//关联窗口，实施显示                                                                          
+                using (GraphicsPath gp = new GraphicsPath())//新建一个Paint画布对象                 
+                using (Pen pen = new Pen(BackColor))
+                {
+                    gp.AddEllipse(0, 0, Width, Height);//规定画布范围为椭圆形                 
+                    e.Graphics.DrawEllipse(pen, 0, 0, Width, Height);//按对象椭圆轨迹开始绘制.Pen对象定义绘制线条的颜色 等                   
+                    var region = new Region(gp);//关联窗口，实施显示；区域不变时不再设置，设置区域会重绘控件
+                    if (Region != null && Region.Equals(region, e.Graphics))
+                    {
+                        region.Dispose();
+                    }
+                    else
+                    {
+                        Region?.Dispose();
+                        Region = region;
+                    }
+                }
             }
             catch (System.Exception)
             {

@@ -27,13 +27,25 @@ namespace ExcelInterFace.MyUserControl
             {
                 base.OnPaint(e);
                 if (BorderRadius <= 0) return;
-                GraphicsPath gp = DrawRoundRect(0, 0, this.Width, this.Height, BorderRadius);
-
-                Graphics g = e.Graphics;
-                //绘制控件平滑边框
-                g.SmoothingMode = SmoothingMode.AntiAlias;//指定消除锯齿的呈现。
-                g.DrawPath(new Pen(this.BackColor), gp);
-                this.Region = new Region(gp);
+                using (GraphicsPath gp = DrawRoundRect(0, 0, this.Width, this.Height, BorderRadius))
+                using (Pen pen = new Pen(this.BackColor))
+                {
+                    Graphics g = e.Graphics;
+                    //绘制控件平滑边框
+                    g.SmoothingMode = SmoothingMode.AntiAlias;//指定消除锯齿的呈现。
+                    g.DrawPath(pen, gp);
+                    //区域不变时不再设置，设置区域会重绘控件
+                    var region = new Region(gp);
+                    if (this.Region != null && this.Region.Equals(region, g))
+                    {
+                        region.Dispose();
+                    }
+                    else
+                    {
+                        this.Region?.Dispose();
+                        this.Region = region;
+                    }
+                }
             }
             catch (System.Exception)
             {
