@@ -24,16 +24,7 @@ namespace ExcelInterFace.MyUserControl
                 {
                     gp.AddEllipse(0, 0, Width, Height);//规定画布范围为椭圆形                 
                     e.Graphics.DrawEllipse(pen, 0, 0, Width, Height);//按对象椭圆轨迹开始绘制.Pen对象定义绘制线条的颜色 等                   
-                    var region = new Region(gp);//关联窗口，实施显示；区域不变时不再设置，设置区域会重绘控件
-                    if (Region != null && Region.Equals(region, e.Graphics))
-                    {
-                        region.Dispose();
-                    }
-                    else
-                    {
-                        Region?.Dispose();
-                        Region = region;
-                    }
+                    RadiusLabelControl.SetRegion(this, gp, e.Graphics);//关联窗口，实施显示
                 }
             }
             catch (System.Exception)

@@ -34,17 +34,7 @@ namespace ExcelInterFace.MyUserControl
                     //绘制控件平滑边框
                     g.SmoothingMode = SmoothingMode.AntiAlias;//指定消除锯齿的呈现。
                     g.DrawPath(pen, gp);
-                    //区域不变时不再设置，设置区域会重绘控件
-                    var region = new Region(gp);
-                    if (this.Region != null && this.Region.Equals(region, g))
-                    {
-                        region.Dispose();
-                    }
-                    else
-                    {
-                        this.Region?.Dispose();
-                        this.Region = region;
-                    }
+                    SetRegion(this, gp, g);
                 }
             }
             catch (System.Exception)
@@ -81,6 +71,23 @@ namespace ExcelInterFace.MyUserControl
         /// <param name="height">矩形高度</param>
         /// <param name="radius">圆角半径</param>
         /// <returns></returns>
+        /// <summary>
+        /// 设置控件区域；区域不变时不再设置，设置区域会重绘控件
+        /// </summary>
+        internal static void SetRegion(Control control, GraphicsPath gp, Graphics g)
+        {
+            var region = new Region(gp);
+            if (control.Region != null && control.Region.Equals(region, g))
+            {
+                region.Dispose();
+            }
+            else
+            {
+                control.Region?.Dispose();
+                control.Region = region;
+            }
+        }
+
         public static GraphicsPath DrawRoundRect(int x, int y, int width, int height, int radius)
         {
             GraphicsPath gp = new GraphicsPath();
