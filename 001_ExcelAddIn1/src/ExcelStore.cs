@@ -132,9 +132,8 @@ namespace ExcelAddIn1
         {
             try
             {
-                var workBook = Globals.ThisAddIn.Application.ActiveWorkbook;
                 var appsFiles = new List<string> { };
-                string[] files = System.IO.Directory.GetFiles(exPath); ;
+                string[] files = System.IO.Directory.GetFiles(exPath);
                 var t = files?.Where(m => m.ToLower().Contains("app.dll"))?.ToList();
                 if (t?.Count > 0)
                 {
@@ -164,19 +163,17 @@ namespace ExcelAddIn1
                 {
                     return;
                 }
-                var controls = new List<AppButtonControl> { };
-                var appControlList = new List<AppButtonControl> { };
                 var toppedControlList = new List<AppButtonControl> { };
+                var appControlList = new List<AppButtonControl> { };
+                var expiredControlList = new List<AppButtonControl> { };
                 var autoStartapps = new List<ExcelInterFace.IExcelApp>();
                 foreach (var file in appsFiles)
                 {
                     IEnumerable<Type> items;
                     try
                     {
-                        var fileInfo = new FileInfo(file);
                         var assembly = Assembly.LoadFile(file);
                         //加载文件
-                        var ss = assembly.GetTypes();
                         items = assembly.GetTypes().Where(m => typeof(ExcelInterFace.IExcelApp).IsAssignableFrom(m));
                     }
                     catch
@@ -190,15 +187,15 @@ namespace ExcelAddIn1
                             ExcelInterFace.IExcelApp excelEx = Activator.CreateInstance(item) as ExcelInterFace.IExcelApp;
                             excelEx.User = "user@mail.example";
                             excelEx.CustomTaskPanes = Globals.ThisAddIn.CustomTaskPanes;
-                            var appBtn = new AppButtonControl { AppName = excelEx.Name, Icon = (Image)excelEx.AppIcon };
+                            var appBtn = new AppButtonControl { AppName = excelEx.Name, Icon = excelEx.AppIcon };
 
                             if (excelEx.Name == "已过期")
                             {
-                                toppedControlList.Add(appBtn);
+                                expiredControlList.Add(appBtn);
                             }
                             else if (Config.TopedAppName.Contains(appBtn.AppName))
                             {
-                                controls.Add(appBtn);
+                                toppedControlList.Add(appBtn);
                             }
                             else
                             {
@@ -232,12 +229,12 @@ namespace ExcelAddIn1
 
                 };
 
-                var topapps = toppedControlList.OrderBy(m => m.AppName).ToArray();
-                var otherapps = appControlList.OrderBy(m => m.AppName).ToArray();
+                var expiredApps = expiredControlList.OrderBy(m => m.AppName).ToArray();
+                var otherApps = appControlList.OrderBy(m => m.AppName).ToArray();
 
-                flowLayoutPanel1.Controls.AddRange(controls.ToArray());
-                flowLayoutPanel1.Controls.AddRange(otherapps);
-                flowLayoutPanel1.Controls.AddRange(topapps);
+                flowLayoutPanel1.Controls.AddRange(toppedControlList.ToArray());
+                flowLayoutPanel1.Controls.AddRange(otherApps);
+                flowLayoutPanel1.Controls.AddRange(expiredApps);
                 foreach (var item in autoStartapps)
                 {
                     try
@@ -249,7 +246,7 @@ namespace ExcelAddIn1
                         SendLog(item.Name);
                         item.Start(Globals.ThisAddIn.Application, Globals.ThisAddIn.Application.ActiveWorkbook, Config.User2);
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
 
                     }
@@ -535,8 +532,8 @@ namespace ExcelAddIn1
         {
             try
             {
-                string deValue1 = Security.DeEntryPassword(value, "天天开心");
-                var values = deValue1.Split('|');
+                string deValue = Security.DeEntryPassword(value, "天天开心");
+                var values = deValue.Split('|');
                 return DateTime.Parse(values[1]);
             }
             catch (Exception)
@@ -548,8 +545,8 @@ namespace ExcelAddIn1
         {
             try
             {
-                string deValue1 = Security.DeEntryPassword(value, "天天开心");
-                var values = deValue1.Split('|');
+                string deValue = Security.DeEntryPassword(value, "天天开心");
+                var values = deValue.Split('|');
                 return values[0];
             }
             catch (Exception)
