@@ -9,7 +9,7 @@ namespace ExcelAddIn1
 {
     public class CheckAccountResult
     {
-        private static Regex Re_account { get; } = new Regex(@"\d{6,11}");
+        private static Regex AccountRegex { get; } = new Regex(@"\d{6,11}");
 
         public static CheckAccountResult CheckAccount(string account, string pwd)
         {
@@ -17,7 +17,7 @@ namespace ExcelAddIn1
 
             // The pattern is unanchored, so the first match must equal the whole input:
             // "123456789012" yields "12345678901", differs, and is rejected.
-            if (!Re_account.IsMatch(account) || Re_account.Match(account).Value != account)
+            if (!AccountRegex.IsMatch(account) || AccountRegex.Match(account).Value != account)
             {
                 accountResult.AccountOk = false;
                 accountResult.Msg = "账号只能由6-11位数字构成";
@@ -70,24 +70,24 @@ namespace ExcelAddIn1
                 try
                 {
                     System.Reflection.Assembly assembly;
-                    if (old.TryGetValue(path, out assembly))
+                    if (cache.TryGetValue(path, out assembly))
                     {
                         return assembly;
                     }
 
                     var fileName = System.IO.Path.GetFileNameWithoutExtension(path);
-                    var ai = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), fileName + "d.dll");
+                    var dllPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path), fileName + "d.dll");
 
-                    if (System.IO.File.Exists(ai))
+                    if (System.IO.File.Exists(dllPath))
                     {
-                        assembly = System.Reflection.Assembly.LoadFile(ai);
-                        old[path] = assembly;
+                        assembly = System.Reflection.Assembly.LoadFile(dllPath);
+                        cache[path] = assembly;
                         return assembly;
                     }
-                    assembly = LoadFile2(path);
+                    assembly = LoadFromBytes(path);
                     if (assembly != null)
                     {
-                        old[path] = assembly;
+                        cache[path] = assembly;
                         return assembly;
                     }
                 }
@@ -98,7 +98,7 @@ namespace ExcelAddIn1
                 try
                 {
                     System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFile(ExcelStore.StringPath(path));
-                    old[path] = assembly;
+                    cache[path] = assembly;
                     return assembly;
                 }
                 catch (Exception)
@@ -109,7 +109,7 @@ namespace ExcelAddIn1
             }
 
 
-            public static System.Reflection.Assembly LoadFile2(string path)
+            public static System.Reflection.Assembly LoadFromBytes(string path)
             {
                 try
                 {
@@ -127,7 +127,7 @@ namespace ExcelAddIn1
             /// Keyed by the path string as passed, so different spellings of one file are cached
             /// separately.
             /// </summary>
-            static System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.Assembly> old = new System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.Assembly>();
+            static System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.Assembly> cache = new System.Collections.Concurrent.ConcurrentDictionary<string, System.Reflection.Assembly>();
         }
     }
 }
