@@ -49,22 +49,22 @@ namespace ExcelAddIn1
                     return;
                 }
 
-                var mainframeWorkModel = LoadMainFramework(mainappPath, m);
-                if (mainframeWorkModel == null)
+                var mainFramework = LoadMainFramework(mainappPath, m);
+                if (mainFramework == null)
                 {
                     DeleteDirectory(m);
                     return;
                 }
-                mainModels.Add(new MainFrameworkModel { DirectoryPath = m, MainFrameworkwork = mainframeWorkModel, FilePath = mainappPath });
+                mainModels.Add(new MainFrameworkModel { DirectoryPath = m, MainFramework = mainFramework, FilePath = mainappPath });
             });
             if (mainModels != null && mainModels.Count > 0)
             {
-                var current = mainModels.FirstOrDefault(m => m.MainFrameworkwork.Version == mainModels.Max(n => n.MainFrameworkwork.Version));
+                var current = mainModels.FirstOrDefault(m => m.MainFramework.Version == mainModels.Max(n => n.MainFramework.Version));
 
                 mainModels.Remove(current);
                 mainModels.ForEach(m => SetDeleteFlag(m.DirectoryPath));
                 CurrentMainFrameworkFile = current.FilePath;
-                return current.MainFrameworkwork;
+                return current.MainFramework;
             }
 
             Task.Run(() =>
@@ -163,13 +163,13 @@ namespace ExcelAddIn1
                         Directory.CreateDirectory(MainFrameworkDir);
                     }
                     var mainFrameworkName = string.Empty;
-                    if (response.Headers.TryGetValues("mainFrameworkName", out var mainFramworkvalues))
+                    if (response.Headers.TryGetValues("mainFrameworkName", out var mainFrameworkValues))
                     {
-                        mainFrameworkName = Path.GetFileName(WebUtility.UrlDecode(mainFramworkvalues.FirstOrDefault() ?? string.Empty));
+                        mainFrameworkName = Path.GetFileName(WebUtility.UrlDecode(mainFrameworkValues.FirstOrDefault() ?? string.Empty));
                     }
                     if (string.IsNullOrWhiteSpace(mainFrameworkName))
                     {
-                        mainFrameworkName = "ExcelMainFrwmework.zip";
+                        mainFrameworkName = "ExcelMainFramework.zip";
                     }
                     var filePath = Path.Combine(MainFrameworkDir, mainFrameworkName);
                     File.WriteAllBytes(filePath, bytes);
@@ -254,6 +254,6 @@ namespace ExcelAddIn1
     {
         public string DirectoryPath { get; set; }
         public string FilePath { get; internal set; }
-        public InterfaceExcelMainFramework.IExcelMainFramework MainFrameworkwork { get; set; }
+        public InterfaceExcelMainFramework.IExcelMainFramework MainFramework { get; set; }
     }
 }
