@@ -20,7 +20,7 @@ namespace ExcelAddIn1
             ShowApp(false);
         }
 
-        private void button4_Click(object sender, RibbonControlEventArgs e)
+        private void button3_Click(object sender, RibbonControlEventArgs e)
         {
             ShowApp(true);
         }
@@ -101,9 +101,9 @@ namespace ExcelAddIn1
         {
             try
             {
-                var ScreenWidth = Screen.PrimaryScreen.WorkingArea.Width;
+                var screenWidth = Screen.PrimaryScreen.WorkingArea.Width;
                 var sysW = System.Windows.SystemParameters.WorkArea.Width;
-                return (int)(ScreenWidth / sysW * width);
+                return (int)(screenWidth / sysW * width);
 
             }
             catch (Exception)
