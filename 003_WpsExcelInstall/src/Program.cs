@@ -11,20 +11,19 @@ namespace WpsExcelInstall
         {
             try
             {
-                var reg32 = Reg32_Click();
-                var reg64 = Reg64_Click();
+                var reg32 = SetPromptingLevel32();
+                var reg64 = SetPromptingLevel64();
                 if (reg32 || reg64)
                 {
                     Console.WriteLine("ok");
                 }
 
-                var localMachine = Registry.CurrentUser;
-                RegistryKey key = localMachine.OpenSubKey(
+                var currentUser = Registry.CurrentUser;
+                RegistryKey key = currentUser.OpenSubKey(
                     @"Software\kingsoft\Office\ET\AddinsWL".ToLower(), true);
                 if (key == null)
                 {
-                    key?.Close();
-                    localMachine?.Close();
+                    currentUser?.Close();
                     Console.WriteLine("未检测到wps");
 
                     StartVsto();
@@ -44,7 +43,7 @@ namespace WpsExcelInstall
                 }
 
                 key?.Close();
-                localMachine?.Close();
+                currentUser?.Close();
                
                 StartVsto();
             }
@@ -72,45 +71,45 @@ namespace WpsExcelInstall
         /// </summary>
         private static bool IsRegistryKeyExist(string sKeyName)
         {
-            RegistryKey lm = Registry.CurrentUser;
-            RegistryKey software = lm.OpenSubKey(@"Software\kingsoft\Office\ET\AddinsWL");
+            RegistryKey currentUser = Registry.CurrentUser;
+            RegistryKey software = currentUser.OpenSubKey(@"Software\kingsoft\Office\ET\AddinsWL");
 
             string[] keyNames = software.GetSubKeyNames();
             foreach (string name in keyNames)
             {
                 if (name == sKeyName)
                 {
-                    lm.Close();
+                    currentUser.Close();
                     software.Close();
                     return true;
                 }
             }
-            lm.Close();
+            currentUser.Close();
             software.Close();
             return false;
         }
 
         private static bool IsRegistryValueNameExist(string sValueName)
         {
-            RegistryKey lm = Registry.CurrentUser;
-            RegistryKey software = lm.OpenSubKey(@"Software\kingsoft\Office\ET\AddinsWL");
+            RegistryKey currentUser = Registry.CurrentUser;
+            RegistryKey software = currentUser.OpenSubKey(@"Software\kingsoft\Office\ET\AddinsWL");
 
             string[] valueNames = software.GetValueNames();
             foreach (string value in valueNames)
             {
                 if (value == sValueName)
                 {
-                    lm.Close();
+                    currentUser.Close();
                     software.Close();
                     return true;
                 }
             }
-            lm.Close();
+            currentUser.Close();
             software.Close();
             return false;
         }
 
-        private static bool Reg64_Click()
+        private static bool SetPromptingLevel64()
         {
             try
             {
@@ -133,7 +132,7 @@ namespace WpsExcelInstall
             }
         }
 
-        private static bool Reg32_Click()
+        private static bool SetPromptingLevel32()
         {
             try
             {
