@@ -63,15 +63,6 @@ namespace ExcelInterFace.MyUserControl
 
         }
         /// <summary>
-        /// 创建圆角矩形
-        /// </summary>
-        /// <param name="x">矩形的左侧坐标</param>
-        /// <param name="y">矩形的上方坐标</param>
-        /// <param name="width">矩形宽度</param>
-        /// <param name="height">矩形高度</param>
-        /// <param name="radius">圆角半径</param>
-        /// <returns></returns>
-        /// <summary>
         /// 设置控件区域；区域不变时不再设置，设置区域会重绘控件
         /// </summary>
         internal static void SetRegion(Control control, GraphicsPath gp, Graphics g)
@@ -88,6 +79,15 @@ namespace ExcelInterFace.MyUserControl
             }
         }
 
+        /// <summary>
+        /// 创建圆角矩形
+        /// </summary>
+        /// <param name="x">矩形的左侧坐标</param>
+        /// <param name="y">矩形的上方坐标</param>
+        /// <param name="width">矩形宽度</param>
+        /// <param name="height">矩形高度</param>
+        /// <param name="radius">圆角半径</param>
+        /// <returns></returns>
         public static GraphicsPath DrawRoundRect(int x, int y, int width, int height, int radius)
         {
             GraphicsPath gp = new GraphicsPath();
