@@ -77,8 +77,7 @@ public static class StoreServer
         {
             case "/api/statistics/add" when post:
                 var j = JObject.Parse(body);
-                var line = $"{j["m1"]},{j["m2"]}";
-                Console.WriteLine(line);
+                Console.WriteLine($"{j["m1"]},{j["m2"]}");
                 break;
             case "/image/892745513.png":
                 using (var bmp = new Bitmap(200, 200))
